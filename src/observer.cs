@@ -52,5 +52,7 @@ public enum EventType
 	RANK_OFF,
 	RANK_ON,
 	CLOSE_RANK_OFF,
-	RANK_LOADED
+	RANK_LOADED,
+	INGAME,
+	NULL = NONE
 };
