@@ -31,8 +31,8 @@ public class FadeEvent : MonoBehaviour {
 	
 	bool SetFadeAlpha(float alpha)
 	{
-		// fadeTimer is not reset between fades, so a later fade starts already at or beyond 1 and
-		// finishes on its first frame.
+		// fadeTimer is set back to 0 in the idle state, so each later fade starts from 0 and takes
+		// its full time.
 		fadeTimer+=Time.deltaTime*fadeSpeed;
 		// Only alpha changes; the colour stays black and goes from the last finished alpha to the
 		// target.
@@ -44,7 +44,7 @@ public class FadeEvent : MonoBehaviour {
 		switch(state)
 		{
 			case 0:
-			
+			fadeTimer=0.0f;
 			break;
 			
 			case 1:
