@@ -8,7 +8,6 @@ using System.Linq;
 public class GameCenterLeaderboard
 {
     public string categoryId;
-    public string title;
 }
 
 public static class GameCenterManager
@@ -31,7 +30,7 @@ public static class GameCenterBinding
     public static void loadLeaderboardCategoryTitles()
     {
         if (authenticated)
-            GameCenterManager.OnCategoriesLoaded(bestScores.Keys.Select(id => new GameCenterLeaderboard { categoryId = id, title = id }).ToList());
+            GameCenterManager.OnCategoriesLoaded(bestScores.Keys.Select(id => new GameCenterLeaderboard { categoryId = id }).ToList());
     }
 
     /// <summary>Keeps the best score reported to each leaderboard.</summary>
