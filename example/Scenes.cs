@@ -167,17 +167,25 @@ public static class Scenes
         var win = Window.AddComponent<WinManager>();
         win.eventTypeOpen = EventType.END_LEVEL_MENU;
         win.eventTypeClose = new EventGroup[0];
-        NextButton = Obj("Next", Vector3.zero, Window);
-        NextButton.layer = CanoLayer;
-        NextButton.AddComponent<Collider>();
-        var next = NextButton.AddComponent<HitFXray>();
-        next.guiState = EventType.END_LEVEL;
-        next.curves = Squash();
-        next.speed = 2;
-        next.angleParent = NextButton.transform;
-        next.cam = Cam;
-        next.canoMask = 1 << CanoLayer;
-        next.audioPop = NextButton.AddComponent<AudioSource>();
+        NextButton = Button(Vector3.zero, Window, EventType.END_LEVEL).gameObject;
+    }
+
+    /// <summary>A menu button that pops when tapped and then raises state; its icon is its first grandchild.</summary>
+    public static HitFXray Button(Vector3 position, GameObject parent, EventType state)
+    {
+        var go = Obj("Button", position, parent);
+        go.layer = CanoLayer;
+        go.AddComponent<Collider>();
+        Obj("Icon", Vector3.zero, Obj("Mesh", Vector3.zero, go)).AddComponent<Renderer>();
+        var hit = go.AddComponent<HitFXray>();
+        hit.guiState = state;
+        hit.curves = Squash();
+        hit.speed = 2;
+        hit.angleParent = go.transform;
+        hit.cam = Cam;
+        hit.canoMask = 1 << CanoLayer;
+        hit.audioPop = go.AddComponent<AudioSource>();
+        return hit;
     }
 
     public static GameObject Trigger(string tag, Vector3 position)

@@ -23,23 +23,6 @@ public class MenuAndLevelFlowTests
         Engine.Frames(80);
     }
 
-    static HitFXray Button(Vector3 position, GameObject parent, EventType state)
-    {
-        var go = Scenes.Obj("Button", position, parent);
-        go.layer = Scenes.CanoLayer;
-        go.AddComponent<Collider>();
-        Scenes.Obj("Icon", Vector3.zero, Scenes.Obj("Mesh", Vector3.zero, go)).AddComponent<Renderer>();
-        var hit = go.AddComponent<HitFXray>();
-        hit.guiState = state;
-        hit.curves = Scenes.Squash();
-        hit.speed = 2;
-        hit.angleParent = go.transform;
-        hit.cam = Scenes.Cam;
-        hit.canoMask = 1 << Scenes.CanoLayer;
-        hit.audioPop = go.AddComponent<AudioSource>();
-        return hit;
-    }
-
     [Fact]
     public void LaunchUnlocksLevelOneAndLoadsNextLevel()
     {
@@ -94,8 +77,8 @@ public class MenuAndLevelFlowTests
         Engine.Scenes.Add(("Menu", () =>
         {
             Scenes.Cam = Scenes.Obj("Cam", new Vector3(0, 0, -10)).AddComponent<Camera>();
-            pause = Button(new Vector3(2, 2, 0), null, PAUSE);
-            help = Button(new Vector3(-2, 2, 0), null, HELP);
+            pause = Scenes.Button(new Vector3(2, 2, 0), null, PAUSE);
+            help = Scenes.Button(new Vector3(-2, 2, 0), null, HELP);
             help.eventTypeOpen = PAUSE;
             help.eventTypeClose = PAUSE_CLOSED;
             help.iniciaDesativado = true;
@@ -104,7 +87,7 @@ public class MenuAndLevelFlowTests
             win = w.AddComponent<WinManager>();
             win.eventTypeOpen = PAUSE;
             win.eventTypeClose = new[] { new EventGroup { eventTypeClose = PAUSE_CLOSE, eventTypeWhenClose = PAUSE_CLOSED } };
-            close = Button(new Vector3(0, -1, 0), w, PAUSE_CLOSE);
+            close = Scenes.Button(new Vector3(0, -1, 0), w, PAUSE_CLOSE);
         }));
         Engine.Load(4);
         var events = Play.Record();
