@@ -4,14 +4,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static EventType;
+using static Play;
 
 public class MenuAndLevelFlowTests
 {
-    static void Raise(params EventType[] events)
-    {
-        foreach (var e in events) GameGUI.GAME_EVENT(e);
-    }
-
     static int[] Prefs(params string[] keys) => keys.Select(k => PlayerPrefs.GetInt(k)).ToArray();
 
     static void Exit(int stars)

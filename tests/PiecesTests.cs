@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static EventType;
+using static Play;
 
 public class PiecesTests
 {
@@ -22,8 +23,6 @@ public class PiecesTests
         go.active = true;
         return c;
     }
-
-    static void Raise(params EventType[] events) => Array.ForEach(events, e => GameGUI.GAME_EVENT(e));
 
     static Mesh Tri(Component c) => c.gameObject.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new Vector3[2], uv = new[] { new Vector2(1, 0), new Vector2(0, 1) }, colors = new Color[2] };
 

@@ -36,6 +36,11 @@ public static class Play
         return events;
     }
 
+    public static void Raise(params EventType[] events)
+    {
+        foreach (var e in events) GameGUI.GAME_EVENT(e);
+    }
+
     public static void Tap(Vector3 world)
     {
         Input.touches.Add(new Touch { position = Scenes.ScreenOf(Scenes.Cam, world), phase = TouchPhase.Began });

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static EventType;
+using static Play;
 using static UnityEngine.Engine;
 using static Xunit.Assert;
 using static Scenes;
@@ -15,7 +16,6 @@ public class PlayingTests
     static Vector3 V(float x, float y, float z = 0) => new Vector3(x, y, z);
     static Vector3 Zero => Vector3.zero;
     static Vector3 Up => Cam.transform.up;
-    static void Raise(EventType e) => GameGUI.GAME_EVENT(e);
     static Transform Pt(float x, float y) => Obj("P", V(x, y)).transform;
     static void Shows(UVframe f, float x, float y) => Equal(new Vector2(x, y), f.renderer.sharedMaterials[0].GetTextureOffset("_MainTex"));
     static void Near(Vector3 a, Vector3 b) => True((a - b).magnitude < 1e-3f);
