@@ -43,6 +43,7 @@ public class TranslateEvent : MonoBehaviour
         }
         else
         {
+            transform.localPosition = startPosition;
             if(autoDestroy)
             {
                 Destroy(gameObject);

@@ -58,6 +58,7 @@ public class PiecesTests
         Assert.Equal(1.2f, slide.localPosition.y, 3);
 
         Engine.Frames(20);
+        Assert.Equal(Vector3.zero, slide.localPosition);
         Assert.Equal(0, alpha.transform.localScale.x);
         Assert.Equal(2, events.Count(e => e == SUJA_BOCA));
         Assert.Equal(2, holding.localScale.x);

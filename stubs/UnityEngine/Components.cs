@@ -192,7 +192,24 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh;
+        public Mesh sharedMesh;
+        bool ownMesh;
+
+        /// <summary>A per-filter copy of the shared mesh, made on first access.</summary>
+        public Mesh mesh
+        {
+            get
+            {
+                if (!ownMesh)
+                {
+                    var m = sharedMesh ?? new Mesh();
+                    sharedMesh = new Mesh { name = m.name, vertices = (Vector3[])m.vertices.Clone(), uv = (Vector2[])m.uv.Clone(), colors = (Color[])m.colors.Clone() };
+                    ownMesh = true;
+                }
+                return sharedMesh;
+            }
+            set { sharedMesh = value; ownMesh = true; }
+        }
     }
 
     public enum TextAlignment { Left, Center, Right }
