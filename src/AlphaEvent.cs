@@ -59,6 +59,11 @@ public class AlphaEvent : MonoBehaviour
         fade.enabled = false;
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+    }
+
     /// <summary>
     /// Advances the timer and shrinks toward zero scale. Returns true once the timer reaches 1.
     /// </summary>

@@ -51,6 +51,11 @@ public class AnimationEvent : MonoBehaviour
         LINGUA_VISIVEL = false;
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -32,5 +32,10 @@ public class AtivatorEvent : MonoBehaviour
         GameGUI.GAME_EVENT += new EventManager(EventListener);
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+    }
+
 
 }

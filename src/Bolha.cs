@@ -52,6 +52,11 @@ public class Bolha : MonoBehaviour
         powerOn = false;
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+    }
+
     void FixedUpdate()
     {
 

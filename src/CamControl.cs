@@ -318,6 +318,7 @@ public class CamControl : MonoBehaviour
 
     void OnDestroy()
     {
+        GameGUI.GAME_EVENT -= new EventManager(EventListener);
     }
 
     /// <summary>

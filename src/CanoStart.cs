@@ -24,6 +24,11 @@ public class CanoStart : MonoBehaviour
 		startScale = angleParent.localScale;
 		impactForce = 1;
 	}
+
+	void OnDestroy()
+	{
+		GameGUI.GAME_EVENT-= new EventManager(EventListener);
+	}
 	
 	void Start ()
 	{

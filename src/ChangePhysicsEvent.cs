@@ -31,6 +31,11 @@ public class ChangePhysicsEvent : MonoBehaviour
         GameGUI.GAME_EVENT += new EventManager(EventListener);
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -67,6 +67,10 @@ public class Coletor : MonoBehaviour {
 		canoDeslocamento=1.5f;
 		GameGUI.GAME_EVENT += EventListener;
 	}
+
+	void OnDestroy() {
+		GameGUI.GAME_EVENT -= EventListener;
+	}
 	void Update() {
 		if(!invencible&&noEspinho>0) {
 			GameGUI.GAME_EVENT(EventType.HIT);

@@ -17,4 +17,8 @@ public class DestroyEvent : MonoBehaviour {
 	void Start () {
 		GameGUI.GAME_EVENT+=EventListener;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 }

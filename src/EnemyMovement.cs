@@ -35,6 +35,10 @@ public class EnemyMovement : MonoBehaviour {
 		}
 		lastPathID=-1;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -57,6 +57,10 @@ public class ExplodePlump : MonoBehaviour {
 		// the burst.
 		enabled=false;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

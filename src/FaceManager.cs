@@ -32,6 +32,10 @@ public class FaceManager : MonoBehaviour {
 			tabela.Add(faces[i].name,i);
 		
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	void Update () {
 		#region ajuste erro

@@ -28,6 +28,10 @@ public class FadeEvent : MonoBehaviour {
 	void Start () {
 		GameGUI.GAME_EVENT+=EventListener;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	bool SetFadeAlpha(float alpha)
 	{

@@ -368,6 +368,11 @@ public class GameGUI : MonoBehaviour
 		GC.Collect();
 	}
 
+	void OnDestroy()
+	{
+		GameGUI.GAME_EVENT = (EventManager)Delegate.Remove(GameGUI.GAME_EVENT, new EventManager(this.EventListener));
+	}
+
 	private void Awake()
 	{
 		base.useGUILayout = false;

@@ -36,6 +36,10 @@ public class HitFXevent : MonoBehaviour {
 		thiTransform=transform;
 		enabled=false;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

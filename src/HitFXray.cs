@@ -57,6 +57,10 @@ public class HitFXray : MonoBehaviour {
 			transform.GetChild(0).GetChild(0).renderer.enabled=false;
 		}
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	void CanoAnimation(){
 		

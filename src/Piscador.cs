@@ -30,6 +30,10 @@ public class Piscador : MonoBehaviour {
 		GameGUI.GAME_EVENT += EventListener;
 		gameObject.active=false;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT -= EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -55,6 +55,10 @@ public class PowerUpEspinhos : MonoBehaviour {
 		espinhos.enabled=false;
 		powerOn=false;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -43,6 +43,10 @@ public class PowerUpTimer : MonoBehaviour {
 		text.renderer.enabled=false;
 		enabled=false;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT -=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

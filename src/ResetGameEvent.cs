@@ -19,4 +19,8 @@ public class ResetGameEvent : MonoBehaviour {
 	void Start () {
 		GameGUI.GAME_EVENT+=EventListener;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 }

@@ -32,6 +32,10 @@ public class SoundEvent : MonoBehaviour {
 		
 		GameGUI.GAME_EVENT+=EventListener;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

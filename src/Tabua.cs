@@ -33,6 +33,10 @@ public class Tabua : MonoBehaviour {
 		
 		quebravel=false;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	void OnCollisionEnter (Collision collision) {
 		if(collision.transform.tag=="Player" && quebravel == true){

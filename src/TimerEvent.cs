@@ -22,6 +22,10 @@ public class TimerEvent : MonoBehaviour {
 		
 		GameGUI.GAME_EVENT+=EventListener;
 	}
+
+	void OnDestroy () {
+		GameGUI.GAME_EVENT-=EventListener;
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -22,6 +22,11 @@ public class TranslateEvent : MonoBehaviour
         enabled=false;
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= EventListener;
+    }
+
     public void EventListener(EventType eventType) 
     {
         if (eventType == EventType.NULL) return;

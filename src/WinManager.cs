@@ -66,6 +66,11 @@ public class WinManager : MonoBehaviour {
 
     }	
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= EventListener;
+    }
+
     
     // Update is called once per frame
     void Update ()

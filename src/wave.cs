@@ -31,6 +31,11 @@ public class Wave : MonoBehaviour
         myTransform = transform;
     }
 
+    void OnDestroy()
+    {
+        GameGUI.GAME_EVENT -= EventListener;
+    }
+
     // Update is called once per frame
     void Update()
     {

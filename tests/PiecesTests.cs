@@ -51,6 +51,7 @@ public class PiecesTests
         var slide = Add<TranslateEvent>(t => { t.deslocation = Vector3.up * 2; t.eventTrigger = START; }).transform;
         Add<TranslateEvent>(t => { t.eventTrigger = START; t.autoDestroy = true; }, fade.gameObject);
         Engine.Frames(5);
+        int listeners = GameGUI.GAME_EVENT.GetInvocationList().Length;
 
         Raise(START, PAUSE, MOLA);
         Engine.Frames(10);
@@ -75,11 +76,14 @@ public class PiecesTests
         Engine.Frames(20);
         Assert.Equal(0, fade.transform.childCount);
         Assert.False(fade.enabled);
+        Assert.Equal(listeners - 2, GameGUI.GAME_EVENT.GetInvocationList().Length);
         Assert.Equal(2, events.Count(e => e == PISCA));
         Raise(STOP_TIMER);
         Engine.Frames(60);
         Assert.Equal(2, events.Count(e => e == PISCA));
         Assert.True(events.Count(e => e == SUJA_BOCA) > 3);
+        Engine.Load(0);
+        Assert.Single(GameGUI.GAME_EVENT.GetInvocationList());
     }
 
     [Fact]

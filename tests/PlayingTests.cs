@@ -229,6 +229,8 @@ public class PlayingTests
         Equal(new[] { BOLHA_OFF, POWERUP_ESPINHOS_OFF, HIT }, log.Skip(3).Take(3));
         Equal(15, Physics.gravity.magnitude, 3);
         Equal(0.36f, spikes.plumpCollider.radius);
+        Engine.Load(0);
+        Single(GameGUI.GAME_EVENT.GetInvocationList());
     }
 
     [Fact]
@@ -290,6 +292,8 @@ public class PlayingTests
         var at = enemy.transform.position;
         Frames(10);
         Equal(at, enemy.transform.position);
+        Engine.Load(0);
+        Single(GameGUI.GAME_EVENT.GetInvocationList());
     }
 
     [Fact]
