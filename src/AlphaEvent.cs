@@ -53,7 +53,7 @@ public class AlphaEvent : MonoBehaviour
 
     void Start()
     {
-        GameGUI.GAME_EVENT += new EventManager(EventListener);
+        GameGUI.GAME_EVENT += EventListener;
 
         startScale = transform.localScale;
         fade.enabled = false;
@@ -61,7 +61,7 @@ public class AlphaEvent : MonoBehaviour
 
     void OnDestroy()
     {
-        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+        GameGUI.GAME_EVENT -= EventListener;
     }
 
     /// <summary>

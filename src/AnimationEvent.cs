@@ -46,14 +46,14 @@ public class AnimationEvent : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameGUI.GAME_EVENT += new EventManager(EventListener);
+        GameGUI.GAME_EVENT += EventListener;
 
         LINGUA_VISIVEL = false;
     }
 
     void OnDestroy()
     {
-        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+        GameGUI.GAME_EVENT -= EventListener;
     }
 
     // Update is called once per frame

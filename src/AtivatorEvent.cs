@@ -29,12 +29,12 @@ public class AtivatorEvent : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameGUI.GAME_EVENT += new EventManager(EventListener);
+        GameGUI.GAME_EVENT += EventListener;
     }
 
     void OnDestroy()
     {
-        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+        GameGUI.GAME_EVENT -= EventListener;
     }
 
 

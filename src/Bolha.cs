@@ -46,7 +46,7 @@ public class Bolha : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameGUI.GAME_EVENT += new EventManager(EventListener);
+        GameGUI.GAME_EVENT += EventListener;
 
         bolhaRenderer.enabled = false;
         powerOn = false;
@@ -54,7 +54,7 @@ public class Bolha : MonoBehaviour
 
     void OnDestroy()
     {
-        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+        GameGUI.GAME_EVENT -= EventListener;
     }
 
     void FixedUpdate()

@@ -280,7 +280,7 @@ public class CamControl : MonoBehaviour
     {
         target = ExplodePlump.PLUMP;
 
-        GameGUI.GAME_EVENT += new EventManager(EventListener);
+        GameGUI.GAME_EVENT += EventListener;
 
         minDistanceFromCenter = Screen.width * 0.1f;
 
@@ -318,7 +318,7 @@ public class CamControl : MonoBehaviour
 
     void OnDestroy()
     {
-        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+        GameGUI.GAME_EVENT -= EventListener;
     }
 
     /// <summary>
@@ -327,7 +327,7 @@ public class CamControl : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        SET_GRAVITY = new SetGravityHandler(this.SetGravity);
+        SET_GRAVITY = this.SetGravity;
         CAM = camera;
         currentGravity = 15;
     }

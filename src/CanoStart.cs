@@ -20,14 +20,14 @@ public class CanoStart : MonoBehaviour
 	
 	void Awake()
 	{
-		GameGUI.GAME_EVENT+= new EventManager(EventListener);
+		GameGUI.GAME_EVENT+=EventListener;
 		startScale = angleParent.localScale;
 		impactForce = 1;
 	}
 
 	void OnDestroy()
 	{
-		GameGUI.GAME_EVENT-= new EventManager(EventListener);
+		GameGUI.GAME_EVENT-=EventListener;
 	}
 	
 	void Start ()

@@ -28,12 +28,12 @@ public class ChangePhysicsEvent : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameGUI.GAME_EVENT += new EventManager(EventListener);
+        GameGUI.GAME_EVENT += EventListener;
     }
 
     void OnDestroy()
     {
-        GameGUI.GAME_EVENT -= new EventManager(EventListener);
+        GameGUI.GAME_EVENT -= EventListener;
     }
 
     // Update is called once per frame

@@ -338,7 +338,7 @@ public class GameGUI : MonoBehaviour
 
 	private void Start()
 	{
-		GameGUI.GAME_EVENT = (EventManager)Delegate.Combine(GameGUI.GAME_EVENT, new EventManager(this.EventListener));
+		GameGUI.GAME_EVENT += this.EventListener;
 		this.newRecord.enabled = false;
 		this.guiState = GameGUI.GUIstate.START;
 		this.fadeTimer = 0.0f;
@@ -370,7 +370,7 @@ public class GameGUI : MonoBehaviour
 
 	void OnDestroy()
 	{
-		GameGUI.GAME_EVENT = (EventManager)Delegate.Remove(GameGUI.GAME_EVENT, new EventManager(this.EventListener));
+		GameGUI.GAME_EVENT -= this.EventListener;
 	}
 
 	private void Awake()
