@@ -64,7 +64,7 @@ public class Bolha : MonoBehaviour
         // unchanged.
         if (!plumpBody.isKinematic && powerOn)
         {
-            UnityEngine.Vector3 sv = plumpBody.velocity;
+            Vector3 sv = plumpBody.velocity;
             sv.x = Mathf.Clamp(sv.x, -1, 1);
             sv.y = Mathf.Clamp(sv.y, -1, 1);
 

@@ -70,7 +70,7 @@ public class EnemyMovement : MonoBehaviour {
 			// Undoes the plain time step from earlier and replaces it with one scaled by segment
 			// length, giving even speed. Example: total 12, 3 points, segment 2 gives 12/2/3 = 2
 			// times speed.
-			currentPath+=Time.deltaTime*(totalScale/currentScale)/((float)path.Length)*speed;
+			currentPath+=Time.deltaTime*(totalScale/currentScale)/path.Length*speed;
 		}
 		
 		transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation( Vector3.forward, p2-p1),Time.deltaTime*7);

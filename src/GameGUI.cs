@@ -58,21 +58,12 @@ public class GameGUI : MonoBehaviour
 
 	private float volumeLerp;
 
-	private GameGUI.GUIstate guiState;
+	private GUIstate guiState;
 
 	private bool lastSecondsOk;
 
 	public void EventListener(EventType eventType)
 	{
-		int starCount;
-		int starIndex;
-		int highScore;
-		int textIndex;
-		int recordIndex;
-		int levelBest;
-		int totalScore;
-		int level;
-
 		if (eventType != EventType.NONE)
 		{
 			switch (eventType)
@@ -81,10 +72,10 @@ public class GameGUI : MonoBehaviour
 				GameGUI.LEVEL_STARTED = true;
 				return;
 			case EventType.END_LEVEL:
-				this.guiState = GameGUI.GUIstate.END;
+				this.guiState = GUIstate.END;
 				return;
 			case EventType.TRY_AGAIN:
-				this.guiState = GameGUI.GUIstate.TRY_AGAIN;
+				this.guiState = GUIstate.TRY_AGAIN;
 				return;
 			case EventType.END_LEVEL_MENU:
 				GameGUI.TIMER_PAUSED = true;
@@ -93,10 +84,10 @@ public class GameGUI : MonoBehaviour
 				this.score += (int)(this.levelTimer * 20f);
 				this.scoreText.text = string.Empty + this.score;
 				this.scoreTitleText.text = "Passable!";
-				starCount = 0;
+				int starCount = 0;
 				// Every threshold met overwrites starCount and the title, so both end at the
 				// highest star reached. StarsValues.VALUES needs at least stars.Length entries.
-				for (starIndex = 0; starIndex < this.stars.Length; starIndex++)
+				for (int starIndex = 0; starIndex < this.stars.Length; starIndex++)
 				{
 					if (this.score >= StarsValues.VALUES[starIndex])
 					{
@@ -111,28 +102,28 @@ public class GameGUI : MonoBehaviour
 				PlayerPrefs.SetInt(Application.loadedLevel + 1 + "lock", 1);
 				// With no saved score the default is the second star threshold, so a first clear
 				// must beat it to show a new record.
-				highScore = PlayerPrefs.GetInt(Application.loadedLevelName + "highscore", StarsValues.VALUES[1]);
-				for (textIndex = 0; textIndex < this.highScoreText.Length; textIndex++)
+				int highScore = PlayerPrefs.GetInt(Application.loadedLevelName + "highscore", StarsValues.VALUES[1]);
+				for (int textIndex = 0; textIndex < this.highScoreText.Length; textIndex++)
 				{
 					this.highScoreText[textIndex].text = string.Empty + highScore;
 				}
 				if (highScore < this.score)
 				{
 					this.newRecord.enabled = true;
-					for (recordIndex = 0; recordIndex < this.highScoreText.Length; recordIndex++)
+					for (int recordIndex = 0; recordIndex < this.highScoreText.Length; recordIndex++)
 					{
 						this.highScoreText[recordIndex].text = string.Empty + this.score;
 					}
 					PlayerPrefs.SetInt(Application.loadedLevelName + "highscore", this.score);
 				}
-				levelBest = PlayerPrefs.GetInt(Application.loadedLevel + "HGR", 0);
+				int levelBest = PlayerPrefs.GetInt(Application.loadedLevel + "HGR", 0);
 				if (this.score > levelBest)
 				{
 					PlayerPrefs.SetInt(Application.loadedLevel + "HGR", this.score);
 				}
-				totalScore = 0;
+				int totalScore = 0;
 				// Only build indices 1 to 50 are summed into the leaderboard total.
-				for (level = 0; level < 50; level++)
+				for (int level = 0; level < 50; level++)
 				{
 					totalScore += PlayerPrefs.GetInt(level + 1 + "HGR", 0);
 				}
@@ -141,7 +132,7 @@ public class GameGUI : MonoBehaviour
 				{
 					GameCenterBinding.reportScore(totalScore, RankGUI.leaderboards[0].categoryId);
 				}
-				this.guiState = GameGUI.GUIstate.MENU;
+				this.guiState = GUIstate.MENU;
 				return;
 			case EventType.SOM_OFF:
 				AudioListener.volume = 0f;
@@ -202,7 +193,7 @@ public class GameGUI : MonoBehaviour
 				GameGUI.TIMER_PAUSED = true;
 				return;
 			case EventType.SELECT_LEVEL:
-				this.guiState = GameGUI.GUIstate.SELECT_LEVEL;
+				this.guiState = GUIstate.SELECT_LEVEL;
 				break;
 			default:
 				return;
@@ -224,20 +215,20 @@ public class GameGUI : MonoBehaviour
 	{
 		switch (this.guiState)
 		{
-		case GameGUI.GUIstate.START:
+		case GUIstate.START:
 			// volumeLerp grows 0.25 per second, so after 4 seconds the volume sits at 0.1.
 			this.musicBKG.volume = Mathf.Lerp(this.musicBKG.volume, 0.1f, this.volumeLerp);
 			this.volumeLerp += Time.deltaTime * 0.25f;
 			if (this.SetFadeAlpha(0f))
 			{
 				this.fadeLastAlpha = 0f;
-				this.guiState = GameGUI.GUIstate.NONE;
+				this.guiState = GUIstate.NONE;
 				this.fade.enabled = false;
 				GameGUI.GAME_EVENT(EventType.FADE_COMPLETED);
 				break;
 			}
 			break;
-		case GameGUI.GUIstate.END:
+		case GUIstate.END:
 			this.musicBKG.volume = Mathf.Lerp(this.musicBKG.volume, 0f, Time.deltaTime);
 			if (this.SetFadeAlpha(1f))
 			{
@@ -253,7 +244,7 @@ public class GameGUI : MonoBehaviour
 				break;
 			}
 			break;
-		case GameGUI.GUIstate.TRY_AGAIN:
+		case GUIstate.TRY_AGAIN:
 			this.musicBKG.volume = Mathf.Lerp(this.musicBKG.volume, 0f, Time.deltaTime);
 			if (this.SetFadeAlpha(1f))
 			{
@@ -265,7 +256,7 @@ public class GameGUI : MonoBehaviour
 				break;
 			}
 			break;
-		case GameGUI.GUIstate.SELECT_LEVEL:
+		case GUIstate.SELECT_LEVEL:
 			this.musicBKG.volume = Mathf.Lerp(this.musicBKG.volume, 0f, Time.deltaTime);
 			if (this.SetFadeAlpha(1f))
 			{
@@ -290,7 +281,7 @@ public class GameGUI : MonoBehaviour
 				break;
 			}
 			break;
-		case GameGUI.GUIstate.NONE:
+		case GUIstate.NONE:
 			// Resetting here lets the next fade start from 0.
 			this.fadeTimer = 0.0f;
 			this.musicBKG.volume = Mathf.Lerp(this.musicBKG.volume, 0.1f, this.volumeLerp);
@@ -340,7 +331,7 @@ public class GameGUI : MonoBehaviour
 	{
 		GameGUI.GAME_EVENT += this.EventListener;
 		this.newRecord.enabled = false;
-		this.guiState = GameGUI.GUIstate.START;
+		this.guiState = GUIstate.START;
 		this.fadeTimer = 0.0f;
 		this.fadeLastAlpha = 1.0f;
 		this.score = 0;
@@ -375,7 +366,7 @@ public class GameGUI : MonoBehaviour
 
 	private void Awake()
 	{
-		base.useGUILayout = false;
+		this.useGUILayout = false;
 		this.text.renderer.enabled = false;
 		this.timerText.renderer.enabled = true;
 	}

@@ -36,12 +36,12 @@ public class PausePosition : MonoBehaviour {
       
     case TextAlignment.Center:
 		// Centre and Right shift the screen point by half or the full screen width.
-		ray = cam.ScreenPointToRay(Vector3.up * world + Vector3.right * (float)Screen.width*0.5f);
+		ray = cam.ScreenPointToRay(Vector3.up * world + Vector3.right * Screen.width*0.5f);
 		transform.position = new Vector3(ray.origin.x , ray.origin.y , transform.position.z);
       break;
       
     case TextAlignment.Right:
-		ray = cam.ScreenPointToRay(Vector3.up * world + Vector3.right * (float)Screen.width);
+		ray = cam.ScreenPointToRay(Vector3.up * world + Vector3.right * Screen.width);
 		transform.position = new Vector3(ray.origin.x , ray.origin.y , transform.position.z);
        break;
     }

@@ -100,7 +100,7 @@ public class Wind : MonoBehaviour
              
                 if(!tocador[currentTocador].isPlaying)
                 {
-                    tocador[currentTocador].audio.clip = sons[UnityEngine.Random.Range(0,sons.Length)];
+                    tocador[currentTocador].audio.clip = sons[Random.Range(0,sons.Length)];
                     tocador[currentTocador].pitch = Random.Range(0.9f,1.1f);
                     tocador[currentTocador].volume = Random.Range(0f,0.3f);
                     tocador[currentTocador].Play();

@@ -18,7 +18,7 @@ namespace UnityEngine
         /// <summary>Copies a GameObject with copies of its components and children.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            var copy = GameObject.Copy(((GameObject)original), null);
+            var copy = GameObject.Copy((GameObject)original, null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (var t in copy.transform.GetComponentsInChildren<Transform>()) t.gameObject.AwakeAll();
