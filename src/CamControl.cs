@@ -23,7 +23,7 @@ public class CamControl : MonoBehaviour
     private bool touchBegan;
     
     private bool isIphone;
-    private Vector2 tochPoint;
+    private Vector2 touchPoint;
     private float minDistanceFromCenter;
     private Transform camRot;
     private Transform camRot2;
@@ -137,15 +137,15 @@ public class CamControl : MonoBehaviour
 
                     this.lastTouchCount = Input.touchCount;
 
-                    this.tochPoint = Input.GetTouch(0).position;
+                    this.touchPoint = Input.GetTouch(0).position;
 
                 }
                 else
                 {
-                    this.tochPoint = Input.mousePosition;
+                    this.touchPoint = Input.mousePosition;
                 }
 
-                float distance = Vector2.Distance(this.tochPoint, screenCenter);
+                float distance = Vector2.Distance(this.touchPoint, screenCenter);
 
                 // Touches near the center are ignored because their direction is unstable there.
                 // The radius is 10% of screen width until START sets it to 5.
@@ -154,20 +154,20 @@ public class CamControl : MonoBehaviour
 
                     // Touches in the top-left corner (left 15%, top 18.8%) don't rotate the camera
                     // and end the drag.
-                    if (this.tochPoint.x > Screen.width * 0.15f ||
-                        tochPoint.y < Screen.height - Screen.height * 0.188f)
+                    if (this.touchPoint.x > Screen.width * 0.15f ||
+                        touchPoint.y < Screen.height - Screen.height * 0.188f)
                     {
                         if (!touchBegan)
                         {
                             // Dividing by distance gives the unit direction from the touch to the
                             // center.
-                            this.startPoint = (this.screenCenter - this.tochPoint) / distance;
+                            this.startPoint = (this.screenCenter - this.touchPoint) / distance;
                             this.touchBegan = true;
                         }
 
                         // screenHeight is half the screen height, so this is the same center
                         // direction.
-                        endPoint = ((new Vector2(Screen.width * 0.5f, this.screenHeight) - this.tochPoint)).normalized;
+                        endPoint = ((new Vector2(Screen.width * 0.5f, this.screenHeight) - this.touchPoint)).normalized;
 
                         touchPointAngle = Vector2.Angle(startPoint, endPoint);
 
@@ -180,7 +180,7 @@ public class CamControl : MonoBehaviour
 
                         // The start point advances every frame, so each rotation is only this
                         // frame's increment.
-                        this.startPoint = (this.screenCenter - this.tochPoint) / distance;
+                        this.startPoint = (this.screenCenter - this.touchPoint) / distance;
 
                         // The angle grows with distance from center. At half the screen width, a
                         // 2° sweep turns 6°.

@@ -15,7 +15,7 @@ public class Candy : MonoBehaviour
 
     Transform particles;
 
-    ParticleEmitter particleEmiter;
+    ParticleEmitter particleEmitter;
 
     AudioSource audios;
 
@@ -37,7 +37,7 @@ public class Candy : MonoBehaviour
         thisTransform = transform;
         wave = GetComponent<Wave>();
         particles = transform.GetChild(0);
-        particleEmiter = particles.GetComponent<ParticleEmitter>();
+        particleEmitter = particles.GetComponent<ParticleEmitter>();
         audios = particles.GetComponent<AudioSource>();
     }
 
@@ -73,7 +73,7 @@ public class Candy : MonoBehaviour
 
             // Reparenting before Destroy keeps the particles alive on the player.
             particles.parent = target;
-            particleEmiter.emit = true;
+            particleEmitter.emit = true;
             Destroy(this.gameObject);
         }
 

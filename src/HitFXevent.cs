@@ -16,7 +16,7 @@ public class HitFXevent : MonoBehaviour {
 	public bool loop;
 	public bool stopInTheEnd;
 	
-	Transform thiTransform;
+	Transform thisTransform;
 	
 	public void EventListener(EventType eventType)
 	{
@@ -33,7 +33,7 @@ public class HitFXevent : MonoBehaviour {
 		GameGUI.GAME_EVENT+=EventListener;
 		
 		startScale=transform.localScale;
-		thiTransform=transform;
+		thisTransform=transform;
 		enabled=false;
 	}
 
@@ -61,6 +61,6 @@ public class HitFXevent : MonoBehaviour {
 		for (int i = 0; i < curves.Length; i++) {
 			scales+=curves[i].eixos*curves[i].curve.Evaluate(timer);
 		}
-		thiTransform.localScale = startScale + scales;
+		thisTransform.localScale = startScale + scales;
 	}
 }

@@ -79,21 +79,21 @@ public class Wind : MonoBehaviour
                 // the swipe.
                 Vector3 forca =  (new Vector3((currentTouch - startTouch).x, (currentTouch - startTouch).y, 0)).normalized * 10;
 
-                Vector3 pandaVEl = panda.rigidbody.velocity;
+                Vector3 pandaVel = panda.rigidbody.velocity;
                 // An upward push first halves any falling speed, so it can check a fall.
-                if (pandaVEl.y < 0 && forca.y > 0)
+                if (pandaVel.y < 0 && forca.y > 0)
                 {
-                    pandaVEl.y *= 0.5f;
+                    pandaVel.y *= 0.5f;
                 }
-                pandaVEl += forca;
+                pandaVel += forca;
 
                 // 196 is 14 squared, so speed is capped at 14.
-                if (pandaVEl.sqrMagnitude > 196)
+                if (pandaVel.sqrMagnitude > 196)
                 {
 
-                    pandaVEl = pandaVEl.normalized * 14;
+                    pandaVel = pandaVel.normalized * 14;
                 }
-                panda.rigidbody.velocity = pandaVEl;
+                panda.rigidbody.velocity = pandaVel;
                
                 windCount--;
 
